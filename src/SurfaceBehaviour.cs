@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Concrete subclass so Unity can attach the abstract behaviour as a component.
+/// </summary>
+public class SurfaceBehaviour : SurfaceAbstractBehaviour
+{
+}

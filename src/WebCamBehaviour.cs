@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Concrete subclass so Unity can attach the abstract behaviour as a component.
+/// </summary>
+[RequireComponent(typeof(Camera))]
+public class WebCamBehaviour : WebCamAbstractBehaviour
+{
+}
