@@ -9,6 +9,8 @@ public class GUIInit : MonoBehaviour
     {
         // Reading Instance loads the GUI prefab if no GUIManager exists yet.
         GUIManager guiManager = GUIManager.Instance;
+        guiManager.onNextClick += ClickOnNext;
+        guiManager.onPreviousClick += ClickOnPrevious;
     }
 
 	// Use this for initialization
