@@ -1,5 +1,6 @@
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 
 /// <summary>
 /// Runs the built example as a user would: the commands on standard input, the screen on standard
@@ -22,5 +23,18 @@ static class Run
 		process.StandardError.ReadToEnd();
 		process.WaitForExit();
 		return (process.ExitCode, output.Split('\n', System.StringSplitOptions.RemoveEmptyEntries));
+	}
+
+	public static string[] Screens(string[] lines)
+	{
+		return lines.Where(line => line.StartsWith("step ")).ToArray();
+	}
+
+	/// <summary>
+	/// The part of each screen line that starts with the key, such as "scale" or "drawn".
+	/// </summary>
+	public static string[] Parts(string[] lines, string key)
+	{
+		return Screens(lines).Select(screen => screen.Split(" | ").First(part => part.StartsWith(key))).ToArray();
 	}
 }
