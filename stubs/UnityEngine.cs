@@ -345,7 +345,6 @@ namespace UnityEngine
 		public string text { get; private set; }
 	}
 
-	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public class RequireComponent : Attribute
 	{
 		public RequireComponent(Type type)
