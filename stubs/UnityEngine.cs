@@ -606,17 +606,14 @@ namespace UnityEngine
 			running = true;
 			GUI.boxText = null;
 			Live().ForEach(Wake);
+			foreach (Component component in Live().Where(c => Enabled(c) && !c.started))
+			{
+				component.started = true;
+				Call(component, "Start");
+			}
 			foreach (string method in new[] { "Update", "OnGUI" })
 			{
-				foreach (Component component in Live().Where(Enabled))
-				{
-					if (!component.started)
-					{
-						component.started = true;
-						Call(component, "Start");
-					}
-					Call(component, method);
-				}
+				Live().Where(c => Enabled(c) && c.started).ToList().ForEach(component => Call(component, method));
 			}
 			foreach (Animation animation in Live().OfType<Animation>())
 			{
