@@ -15,8 +15,8 @@ public class ButtonDisabler : MonoBehaviour
 			return collider.enabled && Label.color == EnableLabelColor && Label.effectColor == EnableLabelEffectColor;
 		}
 		set {
-			// Skips the writes when the state is already reached.
-			if(Enable == value)
+			// Skips the writes when the state is already reached: fully enabled, or fully disabled.
+			if(value ? Enable : !collider.enabled && Label.color == DisableLabelColor && Label.effectColor == DisableLabelEffectColor)
 			{
 				return;
 			}
