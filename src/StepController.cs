@@ -24,10 +24,12 @@ public class StepController : MonoBehaviour
     float waitingTime;
     string currentAnim = "Base";
     AudioSource currentAudioSource;
+    Action<TrackableBehaviour> onTrackingFound;
+    Action<float> onZoom;
     
     void OnEnable()
     {
-        EventHandler.OnTrackingFound += (tb) => {
+        EventHandler.OnTrackingFound += onTrackingFound = (tb) => {
             if(!TargetGameObject.animation.IsPlaying(currentAnim))
             {
                 TargetGameObject.animation.Play(currentAnim);
@@ -36,9 +38,15 @@ public class StepController : MonoBehaviour
         };
         
         // Zoom is relative, so repeated pinches compound: two steps of 0.1 give a scale of 1.21.
-        GHandler.OnZoom += (zoom) => {
+        GHandler.OnZoom += onZoom = (zoom) => {
             ScaleContainer.transform.localScale = ScaleContainer.transform.localScale * (1 + zoom);
         };
+    }
+    
+    void OnDisable()
+    {
+        EventHandler.OnTrackingFound -= onTrackingFound;
+        GHandler.OnZoom -= onZoom;
     }
     
     void Start()
