@@ -419,7 +419,6 @@ namespace UnityEngine
 
 	public enum RuntimePlatform
 	{
-		LinuxPlayer,
 		Android,
 	}
 
