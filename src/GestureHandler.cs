@@ -105,7 +105,7 @@ public class GestureHandler : MonoBehaviour
 				var zoomDelta = newZoom - currentZoom;
 				if(zoomDelta != 0)
 				{
-					OnZoom.Invoke(newZoom - currentZoom);
+					OnZoom.Invoke(zoomDelta);
 				}
 				currentZoom = newZoom;
 			}
