@@ -8,7 +8,7 @@ public class GestureHandler : MonoBehaviour
 {
 	#region events
 	public Action<float> OnZoom = (float f) => {};
-	public Action<Vector2> OnFinderMove = (Vector2 f) => {};
+	public Action<Vector2> OnFingerMove = (Vector2 f) => {};
 	public Action<Vector2> OnDoubleFingerMove = (Vector2 f) => {};
 	public Action<float> OnFingerRotation = (float f) => {};	
 	public Action OnLeftSwipe = () => {};
@@ -39,7 +39,7 @@ public class GestureHandler : MonoBehaviour
 		{
 			OnZoom += (float delta) => {AddStringToDebug("OnZoom");};
 			OnFingerRotation += (float delta) => {AddStringToDebug("OnFingerRotation");};
-			OnFinderMove += (Vector2 delta) => {AddStringToDebug("OnFinderMove");};
+			OnFingerMove += (Vector2 delta) => {AddStringToDebug("OnFinderMove");};
 			OnDoubleFingerMove += (Vector2 delta) => {AddStringToDebug("OnDoubleFingerMove");};
 			OnLeftSwipe += () => {AddStringToDebug("OnLeftSwipe");};
 			OnRightSwipe += () => {AddStringToDebug("OnRightSwipe");};
@@ -178,7 +178,7 @@ public class GestureHandler : MonoBehaviour
 				else
 				{
 					// Below the swipe threshold, every movement is still reported as a pan.
-					OnFinderMove.Invoke(deltaInInch);
+					OnFingerMove.Invoke(deltaInInch);
 				}						
 			}
 		  }
