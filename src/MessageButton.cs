@@ -6,25 +6,25 @@ public class MessageButton : MonoBehaviour
     public Transform BottomTransform;
     public Transform CenterTransform;
     
-    private Vector3 savedBottomTransfromPosition;
+    private Vector3 savedBottomTransformPosition;
     private bool isInCenter;
     
     // Use this for initialization
     void Start () 
     {
         // Starts at the bottom anchor.
-        savedBottomTransfromPosition = BottomTransform.localPosition;
-        transform.localPosition = savedBottomTransfromPosition;  
+        savedBottomTransformPosition = BottomTransform.localPosition;
+        transform.localPosition = savedBottomTransformPosition;  
     }
     
     // Update is called once per frame
     void Update () 
     {
         // Follows the bottom anchor when it moves, but not while shown at the center.
-        if(BottomTransform.localPosition != savedBottomTransfromPosition && !isInCenter)
+        if(BottomTransform.localPosition != savedBottomTransformPosition && !isInCenter)
         {
-            savedBottomTransfromPosition = BottomTransform.localPosition;
-            transform.localPosition = savedBottomTransfromPosition;  
+            savedBottomTransformPosition = BottomTransform.localPosition;
+            transform.localPosition = savedBottomTransformPosition;  
         }
     }
     
